@@ -159,8 +159,8 @@ namespace EasyCollider2D
         {
             if (k == 0)
             {
-                pProject.x = pLine.x;
-                pProject.y = pOut.y;
+                pProject.x = pOut.x;
+                pProject.y = pLine.y;
             }
             else
             {

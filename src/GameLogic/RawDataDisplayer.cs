@@ -89,6 +89,7 @@ namespace GameLogic
         [Inspect, Descriptor(Name = "加载icon图集")]
         private void LoadSpriteConfig()
         {
+            Singleton<SpriteConfig>.Instance().ReadSpriteAtlas(GamePath.WritablePath, "config/lookup/spritealtas.bytes");
         }
 
         void Awake()

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Common
+{
+    public class Yielders
+    {
+        static public readonly WaitForEndOfFrame EndOfFrame = new WaitForEndOfFrame();
+    }
+}

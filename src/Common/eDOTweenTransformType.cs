@@ -1,0 +1,10 @@
+namespace Common
+{
+    public enum eDOTweenTransformType
+    {
+        eLocal,
+        eWorld,
+        eBlendLocal,
+        eBlendWorld
+    }
+}

@@ -1,0 +1,11 @@
+namespace Helpers
+{
+    public interface IPhoneNative
+    {
+        long GetROMTotalSpace();
+        long GetROMFreeSpace();
+        long GetRAMTotalSpace();
+        long GetRAMFreeSpace();
+        string GetIMEI();
+    }
+}

@@ -1,0 +1,8 @@
+namespace UnityCommon
+{
+    public interface IBehaviorErrorGuard
+    {
+        bool hasError { get; }
+        bool enabled { get; set; }
+    }
+}

@@ -1,0 +1,75 @@
+// Replaces DOTween's DOTween: the live tweens, Play and Restart by target, and the hidden object whose Update advances them.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    static public class DOTween
+    {
+        static List<Tween> tweens = new List<Tween>();
+        static Driver driver;
+
+        internal static void Add(Tween tween)
+        {
+            if (driver == null)
+            {
+                GameObject go = new GameObject("[DOTween]");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                driver = go.AddComponent<Driver>();
+            }
+            tweens.Add(tween);
+        }
+
+        static public int Play(object target)
+        {
+            int count = 0;
+            foreach (Tween tween in tweens)
+            {
+                if (tween.target == target && !tween.killed)
+                {
+                    tween.Play();
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        static public int Restart(object target, bool includeDelay = true)
+        {
+            int count = 0;
+            foreach (Tween tween in tweens)
+            {
+                if (tween.target == target && !tween.killed)
+                {
+                    tween.Restart(includeDelay);
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        internal static int Kill(object target, object alsoTarget, bool complete)
+        {
+            int count = 0;
+            foreach (Tween tween in tweens)
+            {
+                if ((tween.target == target || tween.target == alsoTarget) && !tween.killed)
+                {
+                    tween.Kill(complete);
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        class Driver : MonoBehaviour
+        {
+            void Update()
+            {
+                for (int i = 0; i < tweens.Count; i++)
+                    tweens[i].Advance(Time.deltaTime);
+                tweens.RemoveAll(tween => tween.killed);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the game's sound data tables.
+namespace GameCore
+{
+    public class SoundDataModel
+    {
+    }
+}

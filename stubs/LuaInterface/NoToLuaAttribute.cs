@@ -1,0 +1,7 @@
+// Replaces tolua's NoToLuaAttribute over KeraLua: marks code the binder generator leaves out.
+namespace LuaInterface
+{
+    public class NoToLuaAttribute : System.Attribute
+    {
+    }
+}

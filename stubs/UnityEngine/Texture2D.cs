@@ -1,0 +1,11 @@
+// Stands in for the Unity engine's Texture2D: a texture of a given size.
+namespace UnityEngine;
+
+public class Texture2D : Texture
+{
+    public Texture2D(int width, int height)
+    {
+        this.width = width;
+        this.height = height;
+    }
+}
