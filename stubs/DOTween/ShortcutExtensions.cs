@@ -73,7 +73,7 @@ namespace DG.Tweening
         // Kills the tweens of the transform and of its gameObject; complete first sends them to their end.
         static public int DOKill(this Transform t, bool complete = false)
         {
-            return 0;
+            return DOTween.Kill(t, t.gameObject, complete);
         }
 
         static public Tweener DOFade(this CanvasGroup g, float endValue, float duration)
