@@ -214,9 +214,11 @@ public class MapTests
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         byte[] zip = File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "config.zip"));
         ResourceHelper.Unzip("config.zip", zip, GamePath.WritablePath, null, code => Assert.Equal(0, code));
+        // One more pair than any earlier read of the lookup, so the list shows this read.
+        File.AppendAllText(Path.Combine(GamePath.WritablePath, "config/lookup/spritealtas.bytes"), "\nicon_map=ui/icons_map.ab\n");
         var tools = new GameObject("Tools").AddComponent<RawDataDisplayer>();
         typeof(RawDataDisplayer).GetMethod("LoadSpriteConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tools, null);
-        Assert.Equal(new[] { "icon_gold=ui/icons_common.ab", "icon_gem=ui/icons_common.ab", "icon_hero=ui/icons_hero.ab" }, tools.SpriteData);
+        Assert.Equal(new[] { "icon_gold=ui/icons_common.ab", "icon_gem=ui/icons_common.ab", "icon_hero=ui/icons_hero.ab", "icon_map=ui/icons_map.ab" }, tools.SpriteData);
 
         GridMap.Instance.Load(6, 6);
         GridMap.Instance.SetCell(5, 5, 5f, true, 1);
