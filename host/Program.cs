@@ -15,6 +15,7 @@ static class Program
 
     static Text sInstallText;
     static Image sInstallFill;
+    static CanvasGroup sInstallCanvas;
     static Slider sLoadingBar;
     static Text sLoadingText;
     static Text sLoadingValue;
@@ -59,7 +60,7 @@ static class Program
     {
         string screen = "";
         if (sInstallText != null)
-            screen += string.Format("install {0} fill {1:0.00}  ", sInstallText.text, sInstallFill.fillAmount);
+            screen += string.Format("install {0} fill {1:0.00} alpha {2:0.00}  ", sInstallText.text, sInstallFill.fillAmount, sInstallCanvas.alpha);
         if (sLoadingBar != null)
             screen += string.Format("loading bar {0:0.00} '{1}' '{2}'", sLoadingBar.value, sLoadingText.text, sLoadingValue.text);
         return screen;
@@ -79,7 +80,7 @@ static class Program
             GameObject canvas = new GameObject("InstallCanvas");
             FirstInstallScript install = new GameObject("FirstInstall").AddComponent<FirstInstallScript>();
             install.installCanvas = canvas;
-            install.canvasGroup = canvas.AddComponent<CanvasGroup>();
+            install.canvasGroup = sInstallCanvas = canvas.AddComponent<CanvasGroup>();
             install.progressTxt = sInstallText = Child<Text>(canvas, "ProgressText");
             install.progressValue = sInstallFill = Child<Image>(canvas, "ProgressValue");
         });

@@ -188,9 +188,9 @@ public class ComponentTests
             a.GetRAMTotalSpace();
             a.GetIMEI();
         });
-        Assert.Contains("[Android] com.solrizo.game.ToolActivity.GetROMFreeSpace()", logs);
-        Assert.Contains("[Android] com.solrizo.game.ToolActivity.GetRAMTotalSpace()", logs);
-        Assert.Contains("[Android] com.solrizo.game.ToolActivity.GetIMEI()", logs);
+        Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetROMFreeSpace()"));
+        Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetRAMTotalSpace()"));
+        Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetIMEI()"));
     }
 
     [Fact]

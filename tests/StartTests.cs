@@ -111,6 +111,20 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void InstallCanvasFadesOutInHalfASecondThenGoes()
+    {
+        SceneManager.RegisterScene("Loading", () => { });
+        Install();
+        CanvasGroup canvas = GameObject.Find("InstallCanvas").GetComponent<CanvasGroup>();
+        Assert.InRange(canvas.alpha, 0.85f, 1f);
+        EngineLoop.RunFrames(24);
+        Assert.Equal(0f, canvas.alpha);
+        Assert.True(canvas);
+        EngineLoop.RunFrames(6);
+        Assert.False(canvas);
+    }
+
+    [Fact]
     public void LaterStartsCleanAndCopyOrReinstallPartly()
     {
         SceneManager.RegisterScene("Loading", () => { });

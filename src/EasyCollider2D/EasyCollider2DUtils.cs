@@ -17,14 +17,14 @@ namespace EasyCollider2D
         static public DebugFanDelegate s_DebugFan;
         static public DrawCircleDelegate s_DrawCircle;
 
-        static public bool IsInitialized { get; private set; }
+        static bool sInitialized;
 
         /// <summary>
         /// Initialized only when every delegate has been bound.
         /// </summary>
         static public void DoneInitialize()
         {
-            IsInitialized = s_GetHeight != null && s_DrawFan != null && s_DebugFan != null && s_DrawCircle != null;
+            sInitialized = s_GetHeight != null && s_DrawFan != null && s_DebugFan != null && s_DrawCircle != null;
         }
     }
 }

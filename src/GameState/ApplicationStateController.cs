@@ -14,7 +14,7 @@ namespace GameState
         {
             Debug.Log("ApplicationStateController.ChangeState " + state);
             if (state == eApplicationState.eLoading)
-                SceneManager.LoadScene("Loading");
+                SceneManager.LoadScene("Loading", LoadSceneMode.Additive);
         }
     }
 }

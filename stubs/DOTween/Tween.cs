@@ -9,7 +9,7 @@ namespace DG.Tweening
         internal Object owner;
         internal float delay, duration, elapsedDelay, position;
         internal Ease ease = Ease.OutQuad;
-        internal bool speedBased, autoKill = true, recyclable, playing = true, started, complete, killed;
+        internal bool speedBased, autoKill = true, playing = true, started, complete, killed;
 
         public bool IsInitialized()
         {

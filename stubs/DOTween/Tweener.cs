@@ -79,7 +79,6 @@ namespace DG.Tweening
 
         public Tweener SetRecyclable(bool recyclable = true)
         {
-            this.recyclable = recyclable;
             return this;
         }
     }

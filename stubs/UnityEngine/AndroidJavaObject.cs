@@ -17,7 +17,6 @@ public class AndroidJavaObject : IDisposable
 
     public void Call(string methodName, params object[] args) => Log(methodName, args);
     public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
-    public void CallStatic(string methodName, params object[] args) => Log(methodName, args);
     public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
     public void Dispose() { }
 

@@ -21,8 +21,6 @@ public class Behaviour : Component
         }
     }
 
-    public bool isActiveAndEnabled => live;
-
     internal override void Attach(GameObject g)
     {
         base.Attach(g);

@@ -1,6 +1,4 @@
 // Stands in for the Unity engine's Color: RGBA floats.
-using System.Globalization;
-
 namespace UnityEngine;
 
 public struct Color
@@ -10,26 +8,12 @@ public struct Color
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
-    public static Color red => new Color(1, 0, 0);
     public static Color green => new Color(0, 1, 0);
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
     public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
-    public static Color clear => new Color(0, 0, 0, 0);
-
-    public static Color Lerp(Color x, Color y, float t)
-    {
-        t = Mathf.Clamp01(t);
-        return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-    }
 
     public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
     public static bool operator !=(Color x, Color y) => !(x == y);
     public override bool Equals(object other) => other is Color c && c == this;
     public override int GetHashCode() => System.HashCode.Combine(r, g, b, a);
-
-    public override string ToString()
-    {
-        return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-    }
 }

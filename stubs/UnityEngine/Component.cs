@@ -14,10 +14,4 @@ public class Component : Object
         destroyed = false;
         g.comps.Add(this);
     }
-
-    public T GetComponent<T>() => gameObject.GetComponent<T>();
-    public Component GetComponent(System.Type type) => gameObject.GetComponent(type);
-    public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-    public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 }

@@ -12,7 +12,6 @@ public sealed class Coroutine : YieldInstruction
     internal bool done;
     internal int wait, frame, stamp;
     internal double until;
-    internal object current;
     IEnumerator e;
     List<Coroutine> waiters = new List<Coroutine>();
 
@@ -53,7 +52,7 @@ public sealed class Coroutine : YieldInstruction
                 Stop();
                 return;
             }
-            current = e.Current;
+            object current = e.Current;
             frame = Time.frames;
             stamp = EngineLoop.stamp;
             wait = current is WaitForFixedUpdate ? 2 : current is WaitForEndOfFrame ? 3 : current is WaitForSeconds ? 4 : 1;

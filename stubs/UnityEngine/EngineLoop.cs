@@ -44,8 +44,7 @@ public static class EngineLoop
         destroys.RemoveAll(d => d.due <= Time.t + 1e-6);
         foreach (var d in due)
             Kill(d.obj);
-        Time.t += 0.02 * Time.timeScale;
-        Time.ut += 0.02;
+        Time.t += 0.02;
     }
 
     public static void Reset()
@@ -62,9 +61,8 @@ public static class EngineLoop
         Coroutine.running.Clear();
         destroys.Clear();
         SceneManager.Clear();
-        Time.t = Time.ut = 0;
+        Time.t = 0;
         Time.frames = 0;
-        Time.timeScale = 1f;
         GUI.DrawCalls.Clear();
         Gizmos.Lines.Clear();
         GUI.color = Gizmos.color = Color.white;
@@ -89,7 +87,7 @@ public static class EngineLoop
             if (!c.owner)
                 c.Stop();
             else if (c.stamp < s && c.owner.gameObject.activeInHierarchy && (kind == 1 ? c.wait == 1 && c.frame < Time.frames
-                && (!(c.current is AsyncOperation op) || op.isDone) || c.wait == 4 && c.frame < Time.frames && Time.t + 1e-6 >= c.until : c.wait == kind))
+                || c.wait == 4 && c.frame < Time.frames && Time.t + 1e-6 >= c.until : c.wait == kind))
                 c.Step();
         }
     }

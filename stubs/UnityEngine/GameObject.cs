@@ -12,13 +12,7 @@ public class GameObject : Object
 
     public Transform transform { get; }
 
-    public GameObject() : this("New Game Object") { }
-
-    public GameObject(string name, params Type[] components) : this(name, true)
-    {
-        foreach (Type t in components)
-            AddComponent(t);
-    }
+    public GameObject(string name) : this(name, true) { }
 
     internal GameObject(string name, bool active)
     {
@@ -30,7 +24,6 @@ public class GameObject : Object
         EngineLoop.objects.Add(this);
     }
 
-    public GameObject gameObject => this;
     public bool activeSelf => m_Active;
 
     public bool activeInHierarchy
@@ -105,24 +98,6 @@ public class GameObject : Object
         foreach (Component c in comps)
             if (c is T t)
                 list.Add(t);
-        return list.ToArray();
-    }
-
-    public T GetComponentInChildren<T>(bool includeInactive = false)
-    {
-        T[] all = GetComponentsInChildren<T>(includeInactive);
-        return all.Length > 0 ? all[0] : default(T);
-    }
-
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-    {
-        var list = new List<T>();
-        if (includeInactive || activeInHierarchy)
-        {
-            list.AddRange(GetComponents<T>());
-            foreach (Transform t in transform.children)
-                list.AddRange(t.gameObject.GetComponentsInChildren<T>(includeInactive));
-        }
         return list.ToArray();
     }
 

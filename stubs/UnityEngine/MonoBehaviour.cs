@@ -12,19 +12,4 @@ public class MonoBehaviour : Behaviour
     }
 
     public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Run(routine, this);
-
-    public void StopCoroutine(Coroutine routine) => routine?.Stop();
-
-    public void StopCoroutine(IEnumerator routine)
-    {
-        if (routine != null && Coroutine.running.TryGetValue(routine, out Coroutine c))
-            c.Stop();
-    }
-
-    public void StopAllCoroutines()
-    {
-        foreach (Coroutine c in EngineLoop.routines.ToArray())
-            if (ReferenceEquals(c.owner, this))
-                c.Stop();
-    }
 }

@@ -3,16 +3,12 @@ namespace UnityEngine.AI;
 
 public static class NavMesh
 {
-    public const int AllAreas = -1;
-
     public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
     {
         float d = Mathf.Abs(sourcePosition.y);
         bool ok = d <= maxDistance;
         hit = new NavMeshHit
         {
-            hit = ok,
-            distance = ok ? d : float.PositiveInfinity,
             position = ok ? new Vector3(sourcePosition.x, 0f, sourcePosition.z) : Vector3.positiveInfinity
         };
         return ok;

@@ -4,6 +4,4 @@ namespace UnityEngine.AI;
 public struct NavMeshHit
 {
     public Vector3 position { get; set; }
-    public float distance { get; set; }
-    public bool hit { get; set; }
 }

@@ -12,6 +12,4 @@ public sealed class NavMeshPath
 
     public NavMeshPathStatus status { get; internal set; }
     public Vector3[] corners => (Vector3[])points.Clone();
-
-    public void ClearCorners() => points = new Vector3[0];
 }

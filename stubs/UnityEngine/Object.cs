@@ -9,8 +9,7 @@ namespace UnityEngine;
 [Flags]
 public enum HideFlags
 {
-    None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-    DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+    DontSaveInBuild = 16, HideAndDontSave = 61
 }
 
 public class Object
@@ -23,7 +22,6 @@ public class Object
     public virtual string name { get => m_Name; set => m_Name = value; }
     public HideFlags hideFlags { get; set; }
 
-    public int GetInstanceID() => id;
     public override int GetHashCode() => id;
     public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
@@ -53,8 +51,6 @@ public class Object
             EngineLoop.destroys.Add((obj, Time.t + t));
     }
 
-    public static void DestroyImmediate(Object obj) => EngineLoop.Kill(obj);
-
     public static void DontDestroyOnLoad(Object target)
     {
         GameObject g = target as GameObject ?? (target as Component)?.gameObject;
@@ -62,35 +58,7 @@ public class Object
             g.transform.root.gameObject.sceneName = SceneManagement.SceneManager.DontDestroy;
     }
 
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-    public static Object FindObjectOfType(Type type)
-    {
-        foreach (GameObject g in EngineLoop.objects)
-            if (g.activeInHierarchy)
-                foreach (Component c in g.comps)
-                    if (type.IsInstanceOfType(c))
-                        return c;
-        return null;
-    }
-
     public static T Instantiate<T>(T original) where T : Object => (T)Instantiate(original, null, false);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate(original, parent, false);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-    public static Object Instantiate(Object original) => Instantiate(original, null, false);
-    public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-    {
-        T copy = Instantiate(original, null, false);
-        Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-        if (t != null)
-        {
-            t.position = position;
-            t.rotation = rotation;
-        }
-        return copy;
-    }
 
     public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
     {

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's Quaternion: rotations with Unity's left-handed axes and ZXY Euler order.
 using System;
-using System.Globalization;
 
 namespace UnityEngine;
 
@@ -39,7 +38,6 @@ public struct Quaternion
                 ay = Mathf.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
             return new Vector3(Deg(Mathf.Asin(sx)), Deg(ay), Deg(az));
         }
-        set => this = Euler(value);
     }
 
     static float Deg(float rad)
@@ -49,28 +47,6 @@ public struct Quaternion
     }
 
     public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-    public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
-    public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-    {
-        float s = Dot(a, b) < 0f ? -t : t;
-        Quaternion q = new Quaternion(a.x * (1 - t) + b.x * s, a.y * (1 - t) + b.y * s, a.z * (1 - t) + b.z * s, a.w * (1 - t) + b.w * s);
-        float m = Mathf.Sqrt(Dot(q, q));
-        return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-    }
-
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-    {
-        t = Mathf.Clamp01(t);
-        float d = Dot(a, b), sign = d < 0f ? -1f : 1f;
-        d = Math.Abs(d);
-        if (d > 0.9995f)
-            return LerpUnclamped(a, b, t);
-        float th = Mathf.Acos(d), s = Mathf.Sin(th), ka = Mathf.Sin((1 - t) * th) / s, kb = sign * Mathf.Sin(t * th) / s;
-        return new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb);
-    }
 
     public static Quaternion operator *(Quaternion a, Quaternion b)
     {
@@ -85,16 +61,5 @@ public struct Quaternion
     {
         Vector3 u = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(u, v);
         return v + q.w * t + Vector3.Cross(u, t);
-    }
-
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-    public override bool Equals(object other) => other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-    public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-    public override string ToString()
-    {
-        return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
     }
 }

@@ -1,6 +1,4 @@
 // Stands in for the Unity engine's Rect: a 2D rectangle.
-using System.Globalization;
-
 namespace UnityEngine;
 
 public struct Rect
@@ -17,8 +15,4 @@ public struct Rect
     public float y { get; set; }
     public float width { get; set; }
     public float height { get; set; }
-    public override string ToString()
-    {
-        return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-    }
 }

@@ -3,7 +3,7 @@ namespace UnityEngine;
 
 public enum FogMode
 {
-    Linear = 1, Exponential, ExponentialSquared
+    Linear = 1, Exponential
 }
 
 public static class RenderSettings
@@ -12,5 +12,4 @@ public static class RenderSettings
     public static FogMode fogMode { get; set; }
     public static float fogDensity { get; set; }
     public static Color fogColor { get; set; }
-    public static Color ambientLight { get; set; }
 }

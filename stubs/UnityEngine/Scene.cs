@@ -1,15 +1,9 @@
-// Stands in for the Unity engine's Scene: a scene's name and whether it is loaded.
+// Stands in for the Unity engine's Scene: whether a scene is loaded.
 namespace UnityEngine.SceneManagement;
 
 public struct Scene
 {
-    internal Scene(string name, bool isLoaded)
-    {
-        this.name = name;
-        this.isLoaded = isLoaded;
-    }
+    internal Scene(bool isLoaded) => this.isLoaded = isLoaded;
 
-    public string name { get; }
     public bool isLoaded { get; }
-    public bool IsValid() => isLoaded;
 }

@@ -15,36 +15,27 @@ public static class SceneManager
     internal static string building, active = "";
     static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     static HashSet<string> loaded = new HashSet<string>();
-    static List<(string name, LoadSceneMode mode, AsyncOperation op)> pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+    static List<(string name, LoadSceneMode mode)> pending = new List<(string, LoadSceneMode)>();
 
     public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
     internal static bool Has(string name) => name != null && scenes.ContainsKey(name);
 
-    public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { LoadSceneAsync(sceneName, mode); }
-
-    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+    public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
     {
         if (!Has(sceneName))
-        {
             Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
-            return null;
-        }
-        var op = new AsyncOperation();
-        pending.Add((sceneName, mode, op));
-        return op;
+        else
+            pending.Add((sceneName, mode));
     }
 
-    public static AsyncOperation UnloadSceneAsync(string sceneName)
+    public static void UnloadSceneAsync(string sceneName)
     {
-        if (!loaded.Remove(sceneName))
-            return null;
-        Kill(sceneName);
-        return new AsyncOperation { isDone = true };
+        if (loaded.Remove(sceneName))
+            Kill(sceneName);
     }
 
-    public static Scene GetSceneByName(string name) => new Scene(name, loaded.Contains(name));
-    public static Scene GetActiveScene() => new Scene(active, loaded.Contains(active));
+    public static Scene GetSceneByName(string name) => new Scene(loaded.Contains(name));
 
     static void Kill(string scene)
     {
@@ -75,7 +66,6 @@ public static class SceneManager
             {
                 building = null;
             }
-            p.op.isDone = true;
         }
     }
 

@@ -1,8 +1,6 @@
-// Stands in for the Unity engine's Texture: the base of textures, with a size.
+// Stands in for the Unity engine's Texture: the base of textures.
 namespace UnityEngine;
 
 public class Texture : Object
 {
-    public int width { get; protected set; }
-    public int height { get; protected set; }
 }

@@ -1,11 +1,7 @@
-// Stands in for the Unity engine's Texture2D: a texture of a given size.
+// Stands in for the Unity engine's Texture2D: a texture that GUI.DrawTexture is given.
 namespace UnityEngine;
 
 public class Texture2D : Texture
 {
-    public Texture2D(int width, int height)
-    {
-        this.width = width;
-        this.height = height;
-    }
+    public Texture2D(int width, int height) { }
 }

@@ -3,15 +3,11 @@ namespace UnityEngine;
 
 public static class Time
 {
-    internal static double t, ut;
+    internal static double t;
     internal static int frames;
 
     public static float time => (float)t;
-    public static float unscaledTime => (float)ut;
-    public static float realtimeSinceStartup => (float)ut;
-    public static float deltaTime => 0.02f * timeScale;
-    public static float unscaledDeltaTime => 0.02f;
-    public static float fixedDeltaTime => 0.02f;
+    public static float unscaledTime => (float)t;
+    public static float deltaTime => 0.02f;
     public static int frameCount => frames;
-    public static float timeScale { get; set; } = 1f;
 }

@@ -1,10 +1,9 @@
 // Stands in for the Unity engine's Transform: position, rotation and scale through the parent chain, and the child order.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform p;
     internal List<Transform> children = new List<Transform>();
@@ -39,9 +38,6 @@ public class Transform : Component, IEnumerable
     }
 
     public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
-    public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Vector3 TransformPoint(Vector3 v)
     {
@@ -55,25 +51,8 @@ public class Transform : Component, IEnumerable
         return new Vector3(x.x / ls.x, x.y / ls.y, x.z / ls.z);
     }
 
-    public Transform parent { get => p; set => SetParent(value, true); }
     public Transform root => p == null ? this : p.root;
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-    public Transform Find(string n)
-    {
-        Transform t = this;
-        foreach (string part in n.Split('/'))
-        {
-            t = t.children.Find(c => c.name == part);
-            if (t == null)
-                return null;
-        }
-        return t;
-    }
-
-    public void SetParent(Transform parent) => SetParent(parent, true);
 
     public void SetParent(Transform parent, bool worldPositionStays)
     {
@@ -95,8 +74,6 @@ public class Transform : Component, IEnumerable
         gameObject.Changed(was);
     }
 
-    public int GetSiblingIndex() => p == null ? 0 : p.children.IndexOf(this);
-
     public void SetSiblingIndex(int index)
     {
         if (p == null)
@@ -104,7 +81,4 @@ public class Transform : Component, IEnumerable
         p.children.Remove(this);
         p.children.Insert(Mathf.Clamp(index, 0, p.children.Count), this);
     }
-
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
-    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 }

@@ -1,5 +1,4 @@
-// Stands in for the Unity engine's Vector2: a 2D vector with Unity's arithmetic and approximate ==.
-using System;
+// Stands in for the Unity engine's Vector2: a 2D vector, printed as Unity prints it.
 using System.Globalization;
 
 namespace UnityEngine;
@@ -11,29 +10,6 @@ public struct Vector2
     public Vector2(float x, float y) { this.x = x; this.y = y; }
 
     public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
-    public static Vector2 up => new Vector2(0, 1);
-    public static Vector2 right => new Vector2(1, 0);
 
-    public float sqrMagnitude => x * x + y * y;
-    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-    public Vector2 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
-    public void Normalize() => this = normalized;
-
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.999999E-11f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-
-    public override bool Equals(object other) => other is Vector2 v && x == v.x && y == v.y;
-    public override int GetHashCode() => HashCode.Combine(x, y);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 }

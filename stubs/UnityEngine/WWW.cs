@@ -1,7 +1,6 @@
 // Stands in for the Unity engine's WWW: reads file:// URLs (no network).
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine;
 
@@ -24,7 +23,6 @@ public class WWW : CustomYieldInstruction, IDisposable
     public string url { get; }
     public string error { get; }
     public byte[] bytes => data ?? new byte[0];
-    public string text => Encoding.UTF8.GetString(bytes);
     public bool isDone => true;
     public override bool keepWaiting => !isDone;
 
