@@ -1,7 +1,8 @@
 // Stands in for the Unity engine's AndroidJavaClass: a Java class whose static calls are logged.
-namespace UnityEngine;
-
-public class AndroidJavaClass : AndroidJavaObject
+namespace UnityEngine
 {
-    public AndroidJavaClass(string className) : base(true, className) { }
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(true, className) { }
+    }
 }

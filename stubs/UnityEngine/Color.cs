@@ -1,19 +1,20 @@
 // Stands in for the Unity engine's Color: RGBA floats.
-namespace UnityEngine;
-
-public struct Color
+namespace UnityEngine
 {
-    public float r, g, b, a;
+    public struct Color
+    {
+        public float r, g, b, a;
 
-    public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-    public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
-    public static Color green => new Color(0, 1, 0);
-    public static Color white => new Color(1, 1, 1);
-    public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
+        public static Color green => new Color(0, 1, 0);
+        public static Color white => new Color(1, 1, 1);
+        public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
 
-    public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-    public static bool operator !=(Color x, Color y) => !(x == y);
-    public override bool Equals(object other) => other is Color c && c == this;
-    public override int GetHashCode() => System.HashCode.Combine(r, g, b, a);
+        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
+        public static bool operator !=(Color x, Color y) => !(x == y);
+        public override bool Equals(object other) => other is Color c && c == this;
+        public override int GetHashCode() => System.HashCode.Combine(r, g, b, a);
+    }
 }

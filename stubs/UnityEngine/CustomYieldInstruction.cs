@@ -1,12 +1,13 @@
 // Stands in for the Unity engine's CustomYieldInstruction: waits while keepWaiting is true.
 using System.Collections;
 
-namespace UnityEngine;
-
-public abstract class CustomYieldInstruction : IEnumerator
+namespace UnityEngine
 {
-    public abstract bool keepWaiting { get; }
-    public object Current => null;
-    public bool MoveNext() => keepWaiting;
-    public virtual void Reset() { }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
 }

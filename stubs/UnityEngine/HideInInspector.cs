@@ -1,7 +1,8 @@
 // Stands in for the Unity engine's HideInInspector attribute.
-namespace UnityEngine;
-
-[System.AttributeUsage(System.AttributeTargets.Field)]
-public class HideInInspector : System.Attribute
+namespace UnityEngine
 {
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public class HideInInspector : System.Attribute
+    {
+    }
 }

@@ -1,15 +1,16 @@
 // Stands in for the Unity engine's MonoBehaviour: a scripted Behaviour that runs coroutines.
 using System.Collections;
 
-namespace UnityEngine;
-
-public class MonoBehaviour : Behaviour
+namespace UnityEngine
 {
-    internal override void Attach(GameObject g)
+    public class MonoBehaviour : Behaviour
     {
-        base.Attach(g);
-        EngineLoop.behaviours.Add(this);
-    }
+        internal override void Attach(GameObject g)
+        {
+            base.Attach(g);
+            EngineLoop.behaviours.Add(this);
+        }
 
-    public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Run(routine, this);
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Run(routine, this);
+    }
 }

@@ -1,18 +1,19 @@
 // Stands in for the Unity engine's Rect: a 2D rectangle.
-namespace UnityEngine;
-
-public struct Rect
+namespace UnityEngine
 {
-    public Rect(float x, float y, float width, float height)
+    public struct Rect
     {
-        this.x = x;
-        this.y = y;
-        this.width = width;
-        this.height = height;
-    }
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
 
-    public float x { get; set; }
-    public float y { get; set; }
-    public float width { get; set; }
-    public float height { get; set; }
+        public float x { get; set; }
+        public float y { get; set; }
+        public float width { get; set; }
+        public float height { get; set; }
+    }
 }

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's RectTransformUtility: a type known to Lua; no member is called.
-namespace UnityEngine;
-
-public sealed class RectTransformUtility
+namespace UnityEngine
 {
+    public sealed class RectTransformUtility
+    {
+    }
 }

@@ -1,9 +1,10 @@
 // Stands in for the Unity engine's Scene: whether a scene is loaded.
-namespace UnityEngine.SceneManagement;
-
-public struct Scene
+namespace UnityEngine.SceneManagement
 {
-    internal Scene(bool isLoaded) => this.isLoaded = isLoaded;
+    public struct Scene
+    {
+        internal Scene(bool isLoaded) => this.isLoaded = isLoaded;
 
-    public bool isLoaded { get; }
+        public bool isLoaded { get; }
+    }
 }

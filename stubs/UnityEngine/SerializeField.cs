@@ -1,7 +1,8 @@
 // Stands in for the Unity engine's SerializeField attribute.
-namespace UnityEngine;
-
-[System.AttributeUsage(System.AttributeTargets.Field)]
-public class SerializeField : System.Attribute
+namespace UnityEngine
 {
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public class SerializeField : System.Attribute
+    {
+    }
 }

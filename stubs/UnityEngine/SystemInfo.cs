@@ -2,16 +2,17 @@
 using System;
 using System.IO;
 
-namespace UnityEngine;
-
-public static class SystemInfo
+namespace UnityEngine
 {
-    public static string deviceUniqueIdentifier
+    public static class SystemInfo
     {
-        get
+        public static string deviceUniqueIdentifier
         {
-            string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
-            return id.Length > 0 ? id : Environment.MachineName;
+            get
+            {
+                string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
+                return id.Length > 0 ? id : Environment.MachineName;
+            }
         }
     }
 }

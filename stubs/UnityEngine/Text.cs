@@ -1,7 +1,8 @@
 // Stands in for the Unity engine's UI Text: holds its text.
-namespace UnityEngine.UI;
-
-public class Text : MonoBehaviour
+namespace UnityEngine.UI
 {
-    public string text { get; set; } = "";
+    public class Text : MonoBehaviour
+    {
+        public string text { get; set; } = "";
+    }
 }

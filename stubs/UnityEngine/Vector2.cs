@@ -1,15 +1,16 @@
 // Stands in for the Unity engine's Vector2: a 2D vector, printed as Unity prints it.
 using System.Globalization;
 
-namespace UnityEngine;
-
-public struct Vector2
+namespace UnityEngine
 {
-    public float x, y;
+    public struct Vector2
+    {
+        public float x, y;
 
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-    public static Vector2 zero => new Vector2(0, 0);
+        public static Vector2 zero => new Vector2(0, 0);
 
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+    }
 }

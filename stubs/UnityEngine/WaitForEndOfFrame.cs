@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's WaitForEndOfFrame: resumes at the end of the frame.
-namespace UnityEngine;
-
-public sealed class WaitForEndOfFrame : YieldInstruction
+namespace UnityEngine
 {
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
 }

@@ -1,10 +1,11 @@
 // Stands in for the Unity engine's WaitUntil: waits until the predicate is true.
-namespace UnityEngine;
-
-public sealed class WaitUntil : CustomYieldInstruction
+namespace UnityEngine
 {
-    System.Func<bool> predicate;
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        System.Func<bool> predicate;
 
-    public WaitUntil(System.Func<bool> predicate) => this.predicate = predicate;
-    public override bool keepWaiting => !predicate();
+        public WaitUntil(System.Func<bool> predicate) => this.predicate = predicate;
+        public override bool keepWaiting => !predicate();
+    }
 }
