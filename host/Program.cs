@@ -87,7 +87,6 @@ static class Program
         SceneManager.RegisterScene("Loading", () =>
         {
             new GameObject("LuaClient").AddComponent<LuaClient>();
-            new GameObject("Lang").AddComponent<LangComponent>();
             // The preload lists name this object as their bootRoot.
             new GameObject("UIRoot").AddComponent<GUIRoot>();
             GameObject canvas = new GameObject("LoadingCanvas");

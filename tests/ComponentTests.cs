@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Assets.Scripts.Frame.Helpers;
 using Common;
 using Framework;
@@ -191,6 +193,13 @@ public class ComponentTests
         Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetROMFreeSpace()"));
         Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetRAMTotalSpace()"));
         Assert.Contains(logs, l => l.StartsWith("[Android] ") && l.EndsWith(".ToolActivity.GetIMEI()"));
+
+        PhoneNativeHelperIOS ios = new PhoneNativeHelperIOS();
+        long total = ios.GetRAMTotalSpace();
+        Assert.True(total > 0);
+        Assert.InRange(ios.GetRAMFreeSpace(), 0, total);
+        Assert.Equal(0, ios.GetROMTotalSpace() + ios.GetROMFreeSpace());
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, ios.GetIMEI());
     }
 
     [Fact]
@@ -212,10 +221,39 @@ public class ComponentTests
     }
 
     [Fact]
-    public void PonticelloOffAndroidGivesTheSameBuffer()
+    public void PonticelloGivesTheSameSamplesBackAndLeavesNoFiles()
     {
         EngineLoop.Reset();
         byte[] buff = { 1, 2, 3 };
         Assert.Same(buff, PonticelloHelper.Ponticello(buff, 1.2f, 2));
+
+        MemoryStream wav = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(wav);
+        w.Write(Encoding.ASCII.GetBytes("RIFF"));
+        w.Write(44);
+        w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
+        w.Write(16);
+        w.Write((short)1);
+        w.Write((short)1);
+        w.Write(8000);
+        w.Write(16000);
+        w.Write((short)2);
+        w.Write((short)16);
+        w.Write(Encoding.ASCII.GetBytes("data"));
+        w.Write(8);
+        w.Write(new byte[] { 1, 0, 2, 0, 3, 0, 4, 0 });
+        RuntimePlatform machine = Application.platform;
+        Application.platform = RuntimePlatform.Android;
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            Assert.Equal(wav.ToArray(), PonticelloHelper.Ponticello(wav.ToArray(), 1.2f, 2));
+            Assert.Empty(Directory.GetFiles(Application.persistentDataPath));
+        }
+        finally
+        {
+            Application.platform = machine;
+            Directory.Delete(Application.persistentDataPath, true);
+        }
     }
 }

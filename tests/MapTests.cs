@@ -191,7 +191,11 @@ public class MapTests
         Assert.False(rect.IntersectCircle(corner, 5.1f, ref dst));
         Assert.True(rect.IntersectCircle(new Vector3(17, 0, -1), 5.1f, ref dst));
         Near(new Vector2(0, -1), rect.Right(), 1e-4f);
-        Near(new Vector2(-1, 0), rect.Forward(), 1e-4f);
+        Near(new Vector2(1, 0), rect.Forward(), 1e-4f);
+        var turned = new Rectangle();
+        turned.Setup(new Vector3(10, 0, 4), new Vector2(1, 0), 2, 6, 30);
+        Vector2 right = turned.Right(), forward = turned.Forward();
+        Assert.Equal(0f, right.x * forward.x + right.y * forward.y, 4);
 
         Vector2 flat = Vector2.zero, tilted = Vector2.zero;
         Rectangle.GetProjectivePoint(new Vector2(1, 2), 0, new Vector2(5, 7), ref flat);

@@ -52,7 +52,6 @@ public class StartTests : IDisposable
         SceneManager.RegisterScene("Loading", () =>
         {
             new GameObject("LuaClient").AddComponent<LuaClient>();
-            new GameObject("Lang").AddComponent<LangComponent>();
             new GameObject("UIRoot").AddComponent<GUIRoot>();
             loading = new GameObject("LoadingCanvas").AddComponent<LoadingScript>();
             loading.m_LoadingProgress = new GameObject("LoadingProgress").AddComponent<Slider>();
@@ -108,6 +107,8 @@ public class StartTests : IDisposable
         Assert.Equal(1, AppDataModel.GetVersionJsonByKey("UnityEngine.version"));
         Assert.Equal(new object[] { 0, true, "Login" }, sceneEnd);
         Assert.True(SceneManager.GetSceneByName("Login").isLoaded);
+        Assert.True(LangComponent.Instance);
+        Assert.Equal("星期一", Lang.Monday);
     }
 
     [Fact]

@@ -34,9 +34,12 @@ public class TweenTests
     {
         EngineLoop.Reset();
         DOTweenBuilder b = Make(new DOTweenMove { value = new Vector3(0, 2, 0) });
+        DOTweenBuilder sine = Make(new DOTweenMove { value = new Vector3(0, 2, 0), easeType = Ease.InSine });
         b.gameObject.SetActive(true);
+        sine.gameObject.SetActive(true);
         EngineLoop.RunFrames(25);
         Near(0, 1.5f, 0, b.transform.localPosition);
+        Near(0, 2 * (1 - Mathf.Cos(Mathf.PI / 4)), 0, sine.transform.localPosition);
         EngineLoop.RunFrames(26);
         Near(0, 2, 0, b.transform.localPosition);
     }

@@ -142,12 +142,12 @@ namespace EasyCollider2D
         }
 
         /// <summary>
-        /// The unit y axis rotated by the angle, e.g. at 90 degrees this gives (-1, 0).
+        /// The unit y axis rotated by the negated angle, e.g. at 90 degrees this gives (1, 0).
         /// </summary>
         public Vector2 Forward()
         {
-            float cos = Mathf.Cos(rad);
-            float sin = Mathf.Sin(rad);
+            float cos = Mathf.Cos(-rad);
+            float sin = Mathf.Sin(-rad);
             return new Vector2(cos * 0 - sin * 1, sin * 0 + cos * 1);
         }
 
