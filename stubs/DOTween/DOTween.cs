@@ -1,4 +1,5 @@
 // Replaces DOTween's DOTween: the live tweens, Play and Restart by target, and the hidden object whose Update advances them.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,40 +23,27 @@ namespace DG.Tweening
 
         static public int Play(object target)
         {
-            int count = 0;
-            foreach (Tween tween in tweens)
-            {
-                if (tween.target == target && !tween.killed)
-                {
-                    tween.Play();
-                    count++;
-                }
-            }
-            return count;
+            return Each(target, target, tween => tween.Play());
         }
 
         static public int Restart(object target, bool includeDelay = true)
         {
-            int count = 0;
-            foreach (Tween tween in tweens)
-            {
-                if (tween.target == target && !tween.killed)
-                {
-                    tween.Restart(includeDelay);
-                    count++;
-                }
-            }
-            return count;
+            return Each(target, target, tween => tween.Restart(includeDelay));
         }
 
         internal static int Kill(object target, object alsoTarget, bool complete)
+        {
+            return Each(target, alsoTarget, tween => tween.Kill(complete));
+        }
+
+        static int Each(object target, object alsoTarget, Action<Tween> act)
         {
             int count = 0;
             foreach (Tween tween in tweens)
             {
                 if ((tween.target == target || tween.target == alsoTarget) && !tween.killed)
                 {
-                    tween.Kill(complete);
+                    act(tween);
                     count++;
                 }
             }
