@@ -31,7 +31,8 @@ namespace net.surina.soundtouch
             {
                 return -1;
             }
-            if (source.Length < 44 || BitConverter.ToUInt16(source, 32) == 0)
+            int blockAlign = source.Length < 44 ? 0 : BitConverter.ToUInt16(source, 32);
+            if (blockAlign == 0)
             {
                 return -1;
             }
@@ -40,7 +41,7 @@ namespace net.surina.soundtouch
                 writer.Write(source, 0, 36);
                 writer.Write(Encoding.ASCII.GetBytes("fact"));
                 writer.Write(4);
-                writer.Write(BitConverter.ToInt32(source, 40) / BitConverter.ToUInt16(source, 32));
+                writer.Write(BitConverter.ToInt32(source, 40) / blockAlign);
                 writer.Write(source, 36, source.Length - 36);
             }
             return 0;
