@@ -135,7 +135,7 @@ public class FirstInstallScript : MonoBehaviour {
                     }
                     else
                     {
-                        string path = Path.Combine(GamePath.WritableAssetBundlePath, bundlename);
+                        string path = Path.Combine(GamePath.WritableAssetBundlePath, bundlename.TrimStart('/'));
                         FileHelper.SaveBytes(path, www.bytes);
                     }
                 }

@@ -81,19 +81,28 @@ public class ComponentTests
         List<string> logs = Logs(() => m.AddTask("a", Count(second, 100), results.Add));
         Assert.Contains("[添加新任务] 任务重名:a！", logs);
         Assert.Equal(new[] { false }, results);
-        EngineLoop.RunFrame();
         int held = first.Count;
-        m.Play("a");
         EngineLoop.RunFrames(3);
-        Assert.True(first.Count > held);
+        Assert.Equal(held + 3, first.Count);
         Assert.Empty(second);
+
+        // A started task built under a held name is stopped and leaves the held one in place.
+        m.AddTask(new CoroutineTaskManager.CoroutineTask("a", Count(second, 100), results.Add));
+        EngineLoop.RunFrames(2);
+        Assert.Single(second);
+        Assert.Empty(Logs(() => m.Stop("a")));
+        Assert.Equal(new[] { false, false, false, false }, results);
+
+        // A task that ends as it is added frees its name.
+        m.AddTask("n", null, results.Add);
+        Assert.Empty(Logs(() => m.AddTask("n", Count(bound, 1), results.Add)));
 
         GameObject go = new GameObject("bound");
         m.AddTask("b", Count(bound, 100), results.Add, go);
         EngineLoop.RunFrame();
         UnityEngine.Object.Destroy(go);
         EngineLoop.RunFrames(2);
-        Assert.Equal(new[] { false, false }, results);
+        Assert.Equal(new[] { false, false, false, false, true, true, false }, results);
     }
 
     [Fact]
@@ -114,13 +123,14 @@ public class ComponentTests
 
         List<int> steps = new List<int>();
         List<bool> results = new List<bool>();
+        m.AddTask(Count(steps, 0), results.Add);
         m.AddTask("x", Count(steps, 100), results.Add);
         m.AddTask("y", Count(steps, 100), results.Add);
         m.StopAll();
         int held = steps.Count;
         EngineLoop.RunFrames(3);
         Assert.Equal(held, steps.Count);
-        Assert.Equal(new[] { false, false }, results);
+        Assert.Equal(new[] { true, false, false }, results);
     }
 
     [Fact]

@@ -156,12 +156,14 @@ public class StartTests : IDisposable
         foreach (string f in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
             FileHelper.SaveBytes(Path.Combine(assets, Path.GetRelativePath(Application.streamingAssetsPath, f)), File.ReadAllBytes(f));
         File.AppendAllText(Path.Combine(assets, "app.properties"),
-            "\ninstall_bundles=/config.zip,missing.ab,preload_ui.ab\ndevelop=true\ndevelop_upload_url=http://localhost/upload\n");
+            "\ninstall_bundles=/config.zip,missing.ab,preload_ui.ab,/root.txt\ndevelop=true\ndevelop_upload_url=http://localhost/upload\n");
+        File.WriteAllText(Path.Combine(assets, "root.txt"), "root");
         Application.streamingAssetsPath = assets;
         Install();
         EngineLoop.RunFrames(10);
         Assert.Contains(logs, l => l.StartsWith("install_bundles") && l.Contains("missing.ab"));
         Assert.True(File.Exists(Bundle));
+        Assert.Equal("root", File.ReadAllText(Path.Combine(GamePath.WritableAssetBundlePath, "root.txt")));
         Assert.Equal(1, AppDataModel.GetVersionJsonByKey("INSTALL_FLAG"));
         Assert.DoesNotContain("LoadingScript : start", logs);
         Assert.Equal(0f, loading.m_LoadingProgress.value);

@@ -70,9 +70,13 @@ public class TweenTests
             mDOTweenMove = new List<DOTweenMove> { new DOTweenMove { value = new Vector3(0, 3, 0), duration = 0.5f } } });
         DOTweenBuilder b = Make(new DOTweenMove { value = new Vector3(5, 0, 0) });
         b.sharedTweenID = "up";
+        DOTweenBuilder own = Make(new DOTweenMove { value = new Vector3(5, 0, 0), duration = 0.5f });
+        own.sharedTweenID = "";
         b.gameObject.SetActive(true);
+        own.gameObject.SetActive(true);
         EngineLoop.RunFrames(30);
         Near(0, 3, 0, b.transform.localPosition);
+        Near(5, 0, 0, own.transform.localPosition);
         Assert.Same(SlotPrefabCollection.Instance.GetDOTweenInfo("up").mDOTweenMove, b.mDOTweenMove);
     }
 

@@ -28,15 +28,19 @@ namespace Common
 
             public CoroutineTask(IEnumerator enumer, Action<bool> callback = null, object bindObject = null, bool autoStart = true)
             {
-                // Default name is the enumerator's hash code. The named constructor overwrites it
-                // after this body has run.
-                name = enumer.GetHashCode().ToString();
+                // Default name is the enumerator's hash code, empty for a null enumerator. The named
+                // constructor overwrites it after this body has run.
+                name = null == enumer ? string.Empty : enumer.GetHashCode().ToString();
                 this.enumer = enumer;
                 // Every completion, whether success or Stop, takes the task's name out of the
-                // lookup before the user callback runs.
+                // lookup, when this task holds it, before the user callback runs.
                 onTaskComplate += comp =>
                 {
-                    taskLookup.Remove(this.name);
+                    CoroutineTask held = null;
+                    if (taskLookup.TryGetValue(this.name, out held) && held == this)
+                    {
+                        taskLookup.Remove(this.name);
+                    }
                     if (null != callback)
                     {
                         callback(comp);
@@ -80,6 +84,8 @@ namespace Common
 
             public bool paused { get; private set; }
 
+            public Coroutine coroutine { get; private set; }
+
 
             /// <summary>
             /// this(...) runs first and may already start the task, so it runs under the hash name
@@ -95,7 +101,7 @@ namespace Common
                 running = true;
                 // Each Play starts another DoTask loop over the same enumerator, so calling Play
                 // twice makes two loops advance it.
-                Instance.StartCoroutine(DoTask());
+                coroutine = Instance.StartCoroutine(DoTask());
             }
 
             /// <summary>
@@ -105,7 +111,12 @@ namespace Common
             public void Stop()
             {
                 running = false;
-                // Clearing running makes DoTask leave its loop on its next pass.
+                // Stopping the coroutine ends its DoTask loop at once, so a later Play does not
+                // leave two loops advancing the enumerator.
+                if (null != coroutine)
+                {
+                    Instance.StopCoroutine(coroutine);
+                }
                 onTaskComplate(false);
             }
 
@@ -200,7 +211,7 @@ namespace Common
             else
             {
                 CoroutineTask task = new CoroutineTask(taskName, enumer, callBack, bindObject, autoStart);
-                taskLookup.Add(taskName, task);
+                AddTask(task);
             }
         }
 
@@ -230,9 +241,13 @@ namespace Common
                     Debug.LogError(string.Format("[添加新任务] 任务重名:{0}！", task.name));
                 }
                 Restart(task.name);
+                // The new task was started when it was built; it is discarded like a new
+                // enumerator with a held name.
+                task.Stop();
             }
-            else
+            else if (task.running || null == task.coroutine)
             {
+                // A task that already ended, for example in its constructor, is not held.
                 taskLookup.Add(task.name, task);
             }
         }
@@ -324,10 +339,10 @@ namespace Common
                 }
                 return;
             }
-            // Stop takes the task out of the lookup through its completion handler. AddTask then
-            // puts the same instance back, but does not call Play, and the enumerator is not
-            // reset.
+            // Stop takes the task out of the lookup through its completion handler. Play runs the
+            // same instance again, without resetting its enumerator, and AddTask puts it back.
             Stop(taskName);
+            task.Play();
             AddTask(task);
         }
 

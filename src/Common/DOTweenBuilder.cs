@@ -75,9 +75,8 @@ namespace Common
 
         private void Awake()
         {
-            // An empty string is not null, so it still looks up shared info. Only a null ID keeps
-            // the serialized lists.
-            if (sharedTweenID != null)
+            // A null or empty ID, as the inspector leaves it, keeps the serialized lists.
+            if (!string.IsNullOrEmpty(sharedTweenID))
             {
                 var info = CSGUI.SlotPrefabCollection.Instance.GetDOTweenInfo(sharedTweenID);
                 mDOTweenRotation = info.mDOTweenRotation;
@@ -321,7 +320,7 @@ namespace Common
         private void OnDestroy()
         {
             // false kills the tweens without completing them first.
-            transform.DOKill(false);
+            DOTween.Kill(gameObject, false);
         }
     }
 }

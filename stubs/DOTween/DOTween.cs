@@ -1,4 +1,4 @@
-// Replaces DOTween's DOTween: the live tweens, Play and Restart by target, and the hidden object whose Update advances them.
+// Replaces DOTween's DOTween: the live tweens, Play, Restart and Kill by target, and the hidden object whose Update advances them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,25 +23,25 @@ namespace DG.Tweening
 
         static public int Play(object target)
         {
-            return Each(target, target, tween => tween.Play());
+            return Each(target, tween => tween.Play());
         }
 
         static public int Restart(object target, bool includeDelay = true)
         {
-            return Each(target, target, tween => tween.Restart(includeDelay));
+            return Each(target, tween => tween.Restart(includeDelay));
         }
 
-        internal static int Kill(object target, object alsoTarget, bool complete)
+        static public int Kill(object target, bool complete = false)
         {
-            return Each(target, alsoTarget, tween => tween.Kill(complete));
+            return Each(target, tween => tween.Kill(complete));
         }
 
-        static int Each(object target, object alsoTarget, Action<Tween> act)
+        static int Each(object target, Action<Tween> act)
         {
             int count = 0;
             foreach (Tween tween in tweens)
             {
-                if ((tween.target == target || tween.target == alsoTarget) && !tween.killed)
+                if (tween.target == target && !tween.killed)
                 {
                     act(tween);
                     count++;

@@ -70,12 +70,6 @@ namespace DG.Tweening
             return By(t, () => t.position, v => t.position = v, byValue, duration);
         }
 
-        // Kills the tweens of the transform and of its gameObject; complete first sends them to their end.
-        static public int DOKill(this Transform t, bool complete = false)
-        {
-            return DOTween.Kill(t, t.gameObject, complete);
-        }
-
         static public Tweener DOFade(this CanvasGroup g, float endValue, float duration)
         {
             return new Tweener(g, () => new Vector3(g.alpha, 0, 0), v => g.alpha = v.x, new Vector3(endValue, 0, 0), duration);

@@ -12,5 +12,7 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Run(routine, this);
+
+        public void StopCoroutine(Coroutine routine) => routine.Stop();
     }
 }
