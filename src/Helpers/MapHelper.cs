@@ -25,8 +25,7 @@ namespace Helpers
         public static bool CanMove(Vector3 vec3, float maxDistance = .25f)
         {
             UnityEngine.AI.NavMeshHit hit;
-            bool b = UnityEngine.AI.NavMesh.SamplePosition(vec3, out hit, maxDistance, -1);
-            return b;
+            return UnityEngine.AI.NavMesh.SamplePosition(vec3, out hit, maxDistance, -1);
         }
 
         public static bool CanMove(string sceneName, UnityEngine.Vector3 vec3)
@@ -48,8 +47,7 @@ namespace Helpers
             UnityEngine.AI.NavMeshHit hit;
             UnityEngine.Vector3 vec3 = new UnityEngine.Vector3(x, 0, z);
             vec3 = Common.PhysicsUtil.GetTerrainPosition(vec3);
-            bool b = UnityEngine.AI.NavMesh.SamplePosition(vec3, out hit, maxDistance, -1);
-            return b;
+            return UnityEngine.AI.NavMesh.SamplePosition(vec3, out hit, maxDistance, -1);
         }
 
         /// <summary>
@@ -182,7 +180,7 @@ namespace Helpers
 
         static public bool CheckSameArea(Vector3 startPosition, Vector3 endPosition)
         {
-            var gridMap = AStarPathFinder.GridMap.Instance as AStarPathFinder.GridMap;
+            var gridMap = AStarPathFinder.GridMap.Instance;
             return gridMap.CheckSameArea(startPosition, endPosition);
         }
 
@@ -251,8 +249,7 @@ namespace Helpers
         public static int[] FindTeleport(int currentSceneID, int targetSceneID, int targetX, int targetY)
         {
             var model = UnityCommon.Singleton<AStarPathFinder.TeleportModel>.Instance();
-            var path = model.FindTeleport(currentSceneID, targetSceneID, targetX, targetY);
-            return path;          
+            return model.FindTeleport(currentSceneID, targetSceneID, targetX, targetY);
         }
 
         /// <summary>
@@ -361,13 +358,13 @@ namespace Helpers
                         Newtonsoft.Json.Linq.JToken token = item.Value;
                         string enumStr = token.ToObject<string>();
                         var enumObj = System.Enum.Parse(propertyInfo.PropertyType, enumStr);
-                        propertyInfo.SetValue(component as object, enumObj, null);
+                        propertyInfo.SetValue(component, enumObj, null);
                     }
                     else
                     {
                         Newtonsoft.Json.Linq.JToken token = item.Value;
                         var toObj = token.ToObject(propertyInfo.PropertyType);
-                        propertyInfo.SetValue(component as object, toObj, null);
+                        propertyInfo.SetValue(component, toObj, null);
                     }
                 }
             }
@@ -383,13 +380,13 @@ namespace Helpers
                         Newtonsoft.Json.Linq.JToken token = item.Value;
                         string enumStr = token.ToObject<string>();
                         var enumObj = System.Enum.Parse(field.FieldType, enumStr);
-                        field.SetValue(component as object, enumObj);
+                        field.SetValue(component, enumObj);
                     }
                     else
                     {
                         Newtonsoft.Json.Linq.JToken token = item.Value;
                         var toObj = token.ToObject(field.FieldType);
-                        field.SetValue(component as object, toObj);
+                        field.SetValue(component, toObj);
                     }
                 }
             }
