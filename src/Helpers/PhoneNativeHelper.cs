@@ -13,40 +13,40 @@ namespace Helpers
     {
         public PhoneNativeHelperAndroid()
         {
-            jc1 = new AndroidJavaClass(jc1Name);
+            javaClass = new AndroidJavaClass(javaClassName);
         }
 
         public long GetROMTotalSpace()
         {
-            return jc1.CallStatic<long>("GetROMTotalSpace");
+            return javaClass.CallStatic<long>("GetROMTotalSpace");
         }
 
         public long GetROMFreeSpace()
         {
-            return jc1.CallStatic<long>("GetROMFreeSpace");
+            return javaClass.CallStatic<long>("GetROMFreeSpace");
         }
 
         public long GetRAMTotalSpace()
         {
-            return jc1.CallStatic<long>("GetRAMTotalSpace");
+            return javaClass.CallStatic<long>("GetRAMTotalSpace");
         }
 
         public long GetRAMFreeSpace()
         {
-            return jc1.CallStatic<long>("GetRAMFreeSpace");
+            return javaClass.CallStatic<long>("GetRAMFreeSpace");
         }
 
         public string GetIMEI()
         {
-            return jc1.CallStatic<string>("GetIMEI");
+            return javaClass.CallStatic<string>("GetIMEI");
         }
 
         /// <summary>
         /// Static, so each new instance creates and replaces the shared Java class handle.
         /// </summary>
-        private static AndroidJavaClass jc1=null;
+        private static AndroidJavaClass javaClass=null;
 
-        private static string jc1Name = "com.solrizo.game.ToolActivity";
+        private static string javaClassName = "com.solrizo.game.ToolActivity";
     }
 
     /// <summary>
