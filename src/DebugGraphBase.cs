@@ -42,24 +42,22 @@ public class DebugGraphBase : MonoBehaviour
 			
 			// The remaining lifetime sets the horizontal position. For example, a sample 1 second
 			// old with TimeLength 5 gives 4, drawn at x = 4 × ValueWidth.
-			float y = s.timestamp + TimeLength - Time.unscaledTime;
+			float x = s.timestamp + TimeLength - Time.unscaledTime;
 			
-			if (y < 0)
+			if (x < 0)
 			{
 				// Samples are assumed to be in time order, so all entries up to the last expired
 				// one are removed.
 				leftmost = i;
 				continue;
 			}
-			float height = 0;
-		
-			height = SampleTime;
+			float width = SampleTime;
 			// Bar height in pixels, e.g. value 16 at ValueRate 8 gives 2.
-			float width = s.value / ValueRate;
+			float height = s.value / ValueRate;
 		
 			GUI.color = s.color;
 		
-			GUI.DrawTexture(new Rect(y * ValueWidth, 0, height * ValueWidth, width), lineTex);
+			GUI.DrawTexture(new Rect(x * ValueWidth, 0, width * ValueWidth, height), lineTex);
 		}
 		
 		if (leftmost >= 0)
