@@ -110,7 +110,7 @@ namespace EasyCollider2D
         /// <summary>
         /// ct is a world position whose x and z become the center; of is added on top only for the
         /// bounds. For example, ct (10, 0, 4), of (1, 0), width 2 and height 6 give left 10, right
-        /// 12, bottom 2, top 8.
+        /// 12, bottom 1, top 7.
         /// </summary>
         public void Setup(Vector3 ct, Vector2 of, float width, float height, float angle)
         {
@@ -134,9 +134,8 @@ namespace EasyCollider2D
         /// </summary>
         public void PointToRectangleSpace(float px, float py, out float tx, out float ty)
         {
-            float angle = rad;
-            float cos = Mathf.Cos(angle);
-            float sin = Mathf.Sin(angle);
+            float cos = Mathf.Cos(rad);
+            float sin = Mathf.Sin(rad);
             tx = (cos * px) - (sin * py) + center.x;
             ty = (sin * px) + (cos * py) + center.y;
         }
