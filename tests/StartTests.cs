@@ -172,7 +172,7 @@ public class StartTests : IDisposable
     [Fact]
     public void LoadingFillsTheBarPreloadsAndRemovesItself()
     {
-        // What job 1 leaves in the writable folder.
+        // What the first install leaves in the writable folder.
         byte[] zip = File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "config.zip"));
         ResourceHelper.Unzip("config.zip", zip, GamePath.WritablePath, null, code => Assert.Equal(0, code));
         FileHelper.SaveBytes(Bundle, new byte[0]);
